@@ -1,0 +1,93 @@
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+// The game keeps static state, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class WithoutSceneTests
+{
+    // Sets a [SerializeField] field the way the engine's serializer does.
+    static void Serialize(object component, string field, object value)
+    {
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+    }
+
+    [Fact]
+    public void EachAnimationEventPlaysItsOwnSource()
+    {
+        string[] sources = { "run", "land", "landingOnHoverboard", "iceaxe", "antenna" };
+        string[] events = { "RunSound", "LandingSound", "HoverboardLanding", "IceAxe", "AntennaBroke" };
+        for (int i = 0; i < events.Length; i++)
+        {
+            GameObject player = new GameObject("Player");
+            SoundEffects effects = player.AddComponent<SoundEffects>();
+            foreach (string source in sources)
+            {
+                Serialize(effects, source, new GameObject(source).AddComponent<AudioSource>());
+            }
+            player.SendMessage(events[i], null);
+            Assert.Equal(new[] { sources[i] }, sources.Where(s => ((AudioSource)typeof(SoundEffects).GetField(s, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(effects)).isPlaying));
+        }
+    }
+
+    [Fact]
+    public void DropdownSampleShowsBothValuesOrAsksForASelection()
+    {
+        DropdownSample sample = new GameObject("Sample").AddComponent<DropdownSample>();
+        TextMeshProUGUI text = new GameObject("Text").AddComponent<TextMeshProUGUI>();
+        TMP_Dropdown plain = new GameObject("Plain").AddComponent<TMP_Dropdown>();
+        TMP_Dropdown withPlaceholder = new GameObject("WithPlaceholder").AddComponent<TMP_Dropdown>();
+        Serialize(sample, "text", text);
+        Serialize(sample, "dropdownWithoutPlaceholder", plain);
+        Serialize(sample, "dropdownWithPlaceholder", withPlaceholder);
+        plain.value = 2;
+        withPlaceholder.value = 1;
+        sample.OnButtonClick();
+        Assert.Equal("Selected values:\n2 - 1", text.text);
+        withPlaceholder.value = -1;
+        sample.OnButtonClick();
+        Assert.Equal("Error: Please make a selection", text.text);
+    }
+
+    [Fact]
+    public void PhoneNumberValidatorBuildsTheNumberFromDigitsOnly()
+    {
+        TMP_PhoneNumberValidator validator = new TMP_PhoneNumberValidator();
+        string text = "";
+        int pos = 0;
+        foreach (char ch in "1234567890")
+        {
+            Assert.Equal(ch, validator.Validate(ref text, ref pos, ch));
+        }
+        Assert.Equal("(123) 456-7890", text);
+        Assert.Equal(14, pos);
+        Assert.Equal((char)0, validator.Validate(ref text, ref pos, 'a'));
+        validator.Validate(ref text, ref pos, '1');
+        Assert.Equal("(123) 456-7890", text);
+    }
+
+    [Fact]
+    public void DeathZonePutsOnlyThePlayerBackAtTheRespawnPoint()
+    {
+        GameObject respawnPoint = new GameObject("RespawnPoint");
+        respawnPoint.transform.position = new Vector3(0, 1, 0);
+        GameObject zone = new GameObject("DeathZone");
+        BoxCollider2D trigger = zone.AddComponent<BoxCollider2D>();
+        trigger.isTrigger = true;
+        DeathZone deathZone = zone.AddComponent<DeathZone>();
+        Serialize(deathZone, "respawnPoint", respawnPoint.transform);
+        GameObject rock = new GameObject("Rock");
+        rock.transform.position = new Vector3(3, -20, 0);
+        Physics2D.Touch(rock.AddComponent<BoxCollider2D>(), trigger);
+        Assert.False(deathZone.respawned);
+        GameObject player = new GameObject("Player") { tag = "Player" };
+        player.transform.position = new Vector3(3, -20, 0);
+        Physics2D.Touch(player.AddComponent<BoxCollider2D>(), trigger);
+        Assert.True(deathZone.respawned);
+        Assert.Equal(new Vector3(0, 1, 0), player.transform.position);
+        Assert.Equal(new Vector3(3, -20, 0), rock.transform.position);
+    }
+}
