@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -9,12 +8,6 @@ using Xunit;
 
 public class WithoutSceneTests
 {
-    // Sets a [SerializeField] field the way the engine's serializer does.
-    static void Serialize(object component, string field, object value)
-    {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
-    }
-
     [Fact]
     public void EachAnimationEventPlaysItsOwnSource()
     {
@@ -24,12 +17,13 @@ public class WithoutSceneTests
         {
             GameObject player = new GameObject("Player");
             SoundEffects effects = player.AddComponent<SoundEffects>();
-            foreach (string source in sources)
+            AudioSource[] audio = sources.Select(s => new GameObject(s).AddComponent<AudioSource>()).ToArray();
+            for (int j = 0; j < sources.Length; j++)
             {
-                Serialize(effects, source, new GameObject(source).AddComponent<AudioSource>());
+                Scenes.Serialize(effects, sources[j], audio[j]);
             }
             player.SendMessage(events[i], null);
-            Assert.Equal(new[] { sources[i] }, sources.Where(s => ((AudioSource)typeof(SoundEffects).GetField(s, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(effects)).isPlaying));
+            Assert.Equal(new[] { sources[i] }, sources.Where((s, j) => audio[j].isPlaying));
         }
     }
 
@@ -40,9 +34,9 @@ public class WithoutSceneTests
         TextMeshProUGUI text = new GameObject("Text").AddComponent<TextMeshProUGUI>();
         TMP_Dropdown plain = new GameObject("Plain").AddComponent<TMP_Dropdown>();
         TMP_Dropdown withPlaceholder = new GameObject("WithPlaceholder").AddComponent<TMP_Dropdown>();
-        Serialize(sample, "text", text);
-        Serialize(sample, "dropdownWithoutPlaceholder", plain);
-        Serialize(sample, "dropdownWithPlaceholder", withPlaceholder);
+        Scenes.Serialize(sample, "text", text);
+        Scenes.Serialize(sample, "dropdownWithoutPlaceholder", plain);
+        Scenes.Serialize(sample, "dropdownWithPlaceholder", withPlaceholder);
         plain.value = 2;
         withPlaceholder.value = 1;
         sample.OnButtonClick();
@@ -78,7 +72,7 @@ public class WithoutSceneTests
         BoxCollider2D trigger = zone.AddComponent<BoxCollider2D>();
         trigger.isTrigger = true;
         DeathZone deathZone = zone.AddComponent<DeathZone>();
-        Serialize(deathZone, "respawnPoint", respawnPoint.transform);
+        Scenes.Serialize(deathZone, "respawnPoint", respawnPoint.transform);
         GameObject rock = new GameObject("Rock");
         rock.transform.position = new Vector3(3, -20, 0);
         Physics2D.Touch(rock.AddComponent<BoxCollider2D>(), trigger);
