@@ -215,6 +215,7 @@ public static class Scenes
             Serialize(effects, source, Make(source, sounds.transform).AddComponent<AudioSource>());
         }
         Sound(sounds);
+        Make("DataPersistenceManager").AddComponent<DataPersistenceManager>();
 
         actions["Move"] = controller.Move;
         actions["Jump"] = controller.Jump;

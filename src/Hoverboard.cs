@@ -175,12 +175,13 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
 
     public void LoadData(GameData data)
     {
-
+        this.transform.position = data.hoverboardPosition;
+        this.canBeUsed = data.canBeUsed;
+        this.isPlaced = data.isPlaced;
+        this.actualHoverTime = data.actualHoverTime;
     }
     public void SaveData(ref GameData data)
     {
-        // LoadData restores nothing, so these values are written but never read back by this
-        // class.
         data.hoverboardPosition = this.transform.position;
         data.canBeUsed = this.canBeUsed;
         data.isPlaced = this.isPlaced;
