@@ -168,6 +168,9 @@ public static class Scenes
         {
             Box(Make("Ledge" + height, null, 6, height - 1.5f), 4, 1, groundLayer);
         }
+        GameObject finish = Make("Finish", null, 10, 212);
+        Box(finish, 2, 2, 0, true);
+        finish.AddComponent<Finish>();
         GameObject deathZone = Make("DeathZone", null, 0, -20);
         Box(deathZone, 200, 2, 0, true);
         Serialize(deathZone.AddComponent<DeathZone>(), "respawnPoint", Make("RespawnPoint", null, 0, 1).transform);

@@ -79,8 +79,8 @@ public class HallOfFame : MonoBehaviour
                     g.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = player.rank.ToString();
                     g.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = player.player.name;
                     scoreNum = player.score;
-                    // Splits hundredths into h:m:s:cs, e.g. 372512 gives 25 cs, 3725 s, then 5 s,
-                    // 62 min, 2 min, 1 h, shown as 01:02:05:25.
+                    // Splits hundredths into h:m:s:cs, e.g. 372512 gives 12 cs, 3725 s, then 5 s,
+                    // 62 min, 2 min, 1 h, shown as 01:02:05:12.
                     ms = scoreNum % 100;
                     scoreNum = (scoreNum - ms) / 100;
                     secs = scoreNum % 60;
