@@ -48,21 +48,21 @@ public class Frost : MonoBehaviour, IDataPersistence
                 if (player.velocity.x == 0 && player.velocity.y == 0 && frostNum < frostMax && playerController.isOnWall == false)
                 {
 
-                    // Higher means faster freezing: x1 below 100, x2, x4, x8 above 200. Exact
-                    // boundaries 100, 150 and 200 match no branch and add nothing.
+                    // Higher means faster freezing: x1 below 100, x2 from 100, x4 from 150, x8 from
+                    // 200; each band starts where the one below ends.
                     if (player.position.y < 100)
                     {
                         frostNum += addFrost;
                     }
-                    else if (player.position.y > 100 && player.position.y < 150)
+                    else if (player.position.y >= 100 && player.position.y < 150)
                     {
                         frostNum += addFrost * 2;
                     }
-                    else if (player.position.y > 150 && player.position.y < 200)
+                    else if (player.position.y >= 150 && player.position.y < 200)
                     {
                         frostNum += addFrost * 4;
                     }
-                    else if (player.position.y > 200)
+                    else if (player.position.y >= 200)
                     {
                         frostNum += addFrost * 8;
                     }

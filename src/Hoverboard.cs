@@ -91,8 +91,8 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
 
         if (move == true)
         {
-            // Methods that return void are not coroutines, so StartCoroutine by name raises an
-            // error here and the board does not move.
+            // HoverboardMoving returns void, so StartCoroutine runs it once, this frame; called
+            // every frame while move is set, it moves the board a step each time.
             StartCoroutine("HoverboardMoving");
         }
 
@@ -114,8 +114,8 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
     {
         // Each step covers a fifth of the distance per second scaled by deltaTime, so approach
         // slows near the anchor.
-        xDistance = hoverboardPos.transform.position.x - Mathf.Abs(transform.position.x);
-        yDistance = hoverboardPos.transform.position.y - Mathf.Abs(transform.position.y);
+        xDistance = hoverboardPos.transform.position.x - transform.position.x;
+        yDistance = hoverboardPos.transform.position.y - transform.position.y;
         transform.Translate(Vector3.up * yDistance * Time.deltaTime * 5);
         transform.Translate(Vector3.right * xDistance * Time.deltaTime * 5);
 
@@ -163,10 +163,8 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
             cursorPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             //wyliczenie kierunku ruchu
-            xDistance = cursorPos.x - Mathf.Abs(transform.position.x);
-            // Mathf.Abs on the board position makes the direction wrong when a coordinate is
-            // negative.
-            yDistance = cursorPos.y - Mathf.Abs(transform.position.y);
+            xDistance = cursorPos.x - transform.position.x;
+            yDistance = cursorPos.y - transform.position.y;
 
             move = true;
             transform.rotation = Quaternion.Euler(0f, 0f, 0f);

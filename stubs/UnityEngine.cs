@@ -314,8 +314,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Abs(float f) => Math.Abs(f);
-
         // Halves go to the even number, as in the engine.
         public static float Round(float f) => MathF.Round(f);
     }

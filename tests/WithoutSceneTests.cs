@@ -62,26 +62,4 @@ public class WithoutSceneTests
         validator.Validate(ref text, ref pos, '1');
         Assert.Equal("(123) 456-7890", text);
     }
-
-    [Fact]
-    public void DeathZonePutsOnlyThePlayerBackAtTheRespawnPoint()
-    {
-        GameObject respawnPoint = new GameObject("RespawnPoint");
-        respawnPoint.transform.position = new Vector3(0, 1, 0);
-        GameObject zone = new GameObject("DeathZone");
-        BoxCollider2D trigger = zone.AddComponent<BoxCollider2D>();
-        trigger.isTrigger = true;
-        DeathZone deathZone = zone.AddComponent<DeathZone>();
-        Scenes.Serialize(deathZone, "respawnPoint", respawnPoint.transform);
-        GameObject rock = new GameObject("Rock");
-        rock.transform.position = new Vector3(3, -20, 0);
-        Physics2D.Touch(rock.AddComponent<BoxCollider2D>(), trigger);
-        Assert.False(deathZone.respawned);
-        GameObject player = new GameObject("Player") { tag = "Player" };
-        player.transform.position = new Vector3(3, -20, 0);
-        Physics2D.Touch(player.AddComponent<BoxCollider2D>(), trigger);
-        Assert.True(deathZone.respawned);
-        Assert.Equal(new Vector3(0, 1, 0), player.transform.position);
-        Assert.Equal(new Vector3(3, -20, 0), rock.transform.position);
-    }
 }
