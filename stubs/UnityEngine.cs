@@ -56,14 +56,10 @@ namespace UnityEngine
             return copy;
         }
 
+        // Destroys a GameObject with its components and children.
         public static void Destroy(Object obj)
         {
             obj.destroyed = true;
-            if (obj is Component component)
-            {
-                component.gameObject.components.Remove(component);
-                return;
-            }
             GameObject gameObject = (GameObject)obj;
             gameObject.transform.SetParent(null);
             foreach (Transform child in gameObject.transform.children.ToArray())
@@ -107,8 +103,6 @@ namespace UnityEngine
             transform = AddComponent<Transform>();
             Engine.objects.Add(this);
         }
-
-        public bool activeSelf => active;
 
         public bool activeInHierarchy => active && !destroyed && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
 
@@ -171,11 +165,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
     }
 
