@@ -60,8 +60,8 @@ public static class Program
                 Click(words[1], words.ElementAtOrDefault(2));
                 break;
             case "move":
-                Input.axes["Horizontal"] = Number(words[1]);
-                Act("Move", new Vector2(Number(words[1]), 0), Number(words[1]) == 0 ? new[] { InputActionPhase.Canceled } : new[] { InputActionPhase.Started, InputActionPhase.Performed });
+                float x = Input.axes["Horizontal"] = Number(words[1]);
+                Act("Move", new Vector2(x, 0), x == 0 ? new[] { InputActionPhase.Canceled } : new[] { InputActionPhase.Started, InputActionPhase.Performed });
                 break;
             case "jump":
             case "axe":
@@ -77,8 +77,9 @@ public static class Program
                 break;
             case "at":
                 // Where the physics would have carried it, at rest.
-                Find("Player").transform.position = new Vector3(Number(words[1]), Number(words[2]), 0);
-                Find("Player").GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+                Rigidbody2D body = Find("Player").GetComponent<Rigidbody2D>();
+                body.position = new Vector2(Number(words[1]), Number(words[2]));
+                body.velocity = new Vector2(0, 0);
                 break;
             case "touch":
                 Physics2D.Touch(Find(words[1]).GetComponent<Collider2D>(), Find(words[2]).GetComponent<Collider2D>());
@@ -146,9 +147,10 @@ public static class Program
         foreach (GameObject gameObject in Object.FindObjectsOfType<GameObject>())
         {
             Transform parent = gameObject.transform.parent;
-            if (Shown(gameObject, 2) != null && (!parent || Shown(parent.gameObject, 2) == null))
+            string shown = Shown(gameObject, 2);
+            if (shown != null && (!parent || Shown(parent.gameObject, 2) == null))
             {
-                screen.Append(gameObject.name + ": " + Shown(gameObject, 2) + "\n");
+                screen.Append(gameObject.name + ": " + shown + "\n");
             }
             if (new[] { "Player", "Hoverboard", "Antenna" }.Contains(gameObject.name))
             {
