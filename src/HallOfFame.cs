@@ -73,7 +73,7 @@ public class HallOfFame : MonoBehaviour
                 }
 
                 //wyswietlenie graczy
-                foreach (LootLockerLeaderboardMember player in response.items)
+                foreach (LootLockerLeaderboardMember player in response.items ?? new LootLockerLeaderboardMember[0])
                 {
                     g = Instantiate(playerScorePrefab, transform);
                     g.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = player.rank.ToString();

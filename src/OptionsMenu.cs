@@ -49,8 +49,13 @@ public class OptionsMenu : MonoBehaviour
             options.Add(option);
         }
 
-        // A stored index beyond the current display's resolution list throws in SetResolution.
+        // A stored index beyond the current display's resolution list falls back to the first
+        // resolution, as on a first run.
         resolutionIndex = PlayerPrefs.GetInt("resolution");
+        if (resolutionIndex >= resolutions.Length)
+        {
+            resolutionIndex = 0;
+        }
         SetResolution(resolutionIndex);
 
         // AddOptions comes after SetResolution, so the saved value is applied before the dropdown

@@ -91,7 +91,7 @@ public class Timer : MonoBehaviour, IDataPersistence
         displayHours.text = hours.ToString().PadLeft(2, '0');
          displayMins.text = minutes.ToString().PadLeft(2, '0');
 
-        displayMS.text = Mathf.Round(milliseconds*100).ToString().PadLeft(2, '0');
+        displayMS.text = Mathf.Min(Mathf.Round(milliseconds*100), 99).ToString().PadLeft(2, '0');
 
 
    }
@@ -102,6 +102,9 @@ public class Timer : MonoBehaviour, IDataPersistence
    public void PauseTimer() {
 
      StopCoroutine("UpdateTimer");
+     // Update starts UpdateTimer again every frame, so the timer stands still only while this
+     // behaviour is disabled.
+     enabled = false;
    }
 
 

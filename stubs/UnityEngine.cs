@@ -305,6 +305,8 @@ namespace UnityEngine
     {
         // Halves go to the even number, as in the engine.
         public static float Round(float f) => MathF.Round(f);
+
+        public static float Min(float a, float b) => MathF.Min(a, b);
     }
 
     public static class Time

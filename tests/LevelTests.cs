@@ -158,6 +158,10 @@ public class LevelTests : Run
         Do("move 1", "wait 61");
         Assert.Contains("Timer: 00:01:01:1", Do("show"));
         Assert.InRange(Timer.score, 6108, 6114);
+        Find<Timer>().PauseTimer();
+        int score = Timer.score;
+        Do("wait 1");
+        Assert.Equal(score, Timer.score);
     }
 
     [Fact]

@@ -54,6 +54,9 @@ public class MenuTests : Run
         Assert.Equal("scene: Options\nResolutionDropdown: 1920x1080\nQualityDropdown: High\nMusicSlider: -20\nSoundSlider: -10\n", Do("show"));
         Assert.Equal(2, QualitySettings.GetQualityLevel());
         Assert.Equal((1920, 1080), (Screen.width, Screen.height));
+        PlayerPrefs.SetInt("resolution", 7);
+        Do("click GameMenu.BackButton", "click MainMenu.OptionsButton");
+        Assert.Contains("ResolutionDropdown: 1280x720\n", Do("show"));
     }
 
     [Fact]
