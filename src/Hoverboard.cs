@@ -39,7 +39,7 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
     // Start is called before the first frame update
     void Start()
     {
-        hoverboardCollider = gameObject.GetComponent(typeof(BoxCollider2D)) as BoxCollider2D;
+        hoverboardCollider = gameObject.GetComponent<BoxCollider2D>();
         actualHoverTime = hoverTime;
         canBeUsed = true;
         Time.timeScale = 1;

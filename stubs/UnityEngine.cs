@@ -136,11 +136,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         // Calls the method of that name on every behaviour of this object that has one.
         public void SendMessage(string methodName, object value)
         {
