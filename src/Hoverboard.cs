@@ -61,7 +61,7 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
 
         // Landing or grabbing a wall re-arms the board; touching a wall while it is out recalls
         // it.
-        if ((playerController.isGrounded == true || playerController.isOnWall == true))
+        if (playerController.isGrounded == true || playerController.isOnWall == true)
         {
             if (isPlaced == false && move == false)
             {
@@ -77,8 +77,7 @@ public class Hoverboard : MonoBehaviour, IDataPersistence
         {
             // When not deployed the board rides at hoverboardPos, turned 90 degrees.
             transform.position = hoverboardPos.transform.position;
-            Quaternion rotation = Quaternion.Euler(0f, 0f, 90f);
-            transform.rotation = rotation;
+            transform.rotation = Quaternion.Euler(0f, 0f, 90f);
         }
     }
 
