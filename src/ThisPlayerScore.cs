@@ -46,7 +46,7 @@ public class ThisPlayerScore : MonoBehaviour
                         // Fills a fixed row in the scene rather than cloning a prefab; child
                         // layout must match the hall of fame row.
                         thisPlayerScore.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = response.rank.ToString();
-                        thisPlayerScore.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = response.player.name.ToString();
+                        thisPlayerScore.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = response.player.name;
                         scoreNum = response.score;
                         Debug.Log(response.score);
                         // Same hundredths decoding as HallOfFame: 6125 gives 25 cs, 61 s, then 01
