@@ -45,8 +45,7 @@ public class OptionsMenu : MonoBehaviour
 
         for (int i = 0; i < resolutions.Length; i++)
         {
-            string option = resolutions[i].width + "x" + resolutions[i].height;
-            options.Add(option);
+            options.Add(resolutions[i].width + "x" + resolutions[i].height);
         }
 
         // A stored index beyond the current display's resolution list falls back to the first
