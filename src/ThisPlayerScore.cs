@@ -35,8 +35,7 @@ public class ThisPlayerScore : MonoBehaviour
             Debug.Log("2");
             // The member lookup uses the player id returned by the session, so it runs only inside
             // the session callback.
-            string player_id = response.player_id.ToString();
-            LootLockerSDKManager.GetMemberRank(leaderboardId, player_id, (response) =>
+            LootLockerSDKManager.GetMemberRank(leaderboardId, response.player_id.ToString(), (response) =>
                 {
                     Debug.Log("3");
                     if (response.statusCode == 200)
